@@ -288,7 +288,7 @@ public class HUD : MonoBehaviour
 														// Re-randomised on every OnGUI call, so the hint
 														// jitters in place.
 														xShake = Random.Range((Screen.width/2)-300, ((Screen.width/2)-305));
-														yShake = Random.Range(Screen.height+30, ((Screen.height)+35));
+														yShake = Random.Range((Screen.height/2)+30, ((Screen.height/2)+35));
 														GUI.Label(new Rect(xShake, yShake, 500,100), "Pick Up a Ball", puntajeGUI.label);
 												}
 

@@ -46,6 +46,7 @@ public class Options : MonoBehaviour
 					if(CF2Input.GetKeyDown (KeyCode.O)) 
 					{
 						inOpciones = !inOpciones;
+						if(inOpciones == false) Time.timeScale = 1;
 					}
 			}
 
@@ -146,6 +147,7 @@ public class Options : MonoBehaviour
 						if(GUI.Button(new Rect(450,330,300,50), "Back To Game(o)", InvisibleBoton.button)) 
 						{
 								inOpciones = !inOpciones;
+								Time.timeScale = 1;
 						}
 
 				}

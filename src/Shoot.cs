@@ -173,6 +173,8 @@ public class Shoot : MonoBehaviour {
 				
 				
 				inHand = false;
+				power = 0;
+				hudScript.scoreScript.CounterBalls(1);
 				soundCount = false;
 				counterAgarralaBola++;
 				a=1;

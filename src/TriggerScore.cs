@@ -59,6 +59,7 @@ public class TriggerScore : MonoBehaviour {
 					//audio puntuar
 					GetComponent<AudioSource>().clip = netAudio;
 					GetComponent<AudioSource>().Play();
+					scoreScript.PlusBalls(1);
 					
 					if(limitScript.doble)
 					{
