@@ -133,6 +133,8 @@ public static class Program
 		var teamPanel = Go("TeamPanel", contentMenu, false);
 		var soundButton = Go("Sound", contentMenu).AddComponent<Image>();
 		var startPosition = Go("Start Position").transform;
+		var soundOn = new Sprite { name = "Sound On" };
+		var soundOff = new Sprite { name = "Sound Off" };
 		TeamSelection Selection(GameObject go, int escudo)
 		{
 			var selection = go.AddComponent<TeamSelection>();
@@ -145,8 +147,8 @@ public static class Program
 			selection.TeamPanel = teamPanel;
 			selection.MenuPanel = menuPanel;
 			selection.SoundBtn = soundButton;
-			selection.Sound_On = new Sprite { name = "Sound On" };
-			selection.Sound_off = new Sprite { name = "Sound Off" };
+			selection.Sound_On = soundOn;
+			selection.Sound_off = soundOff;
 			selection.MoreGames_Link = "https://play.google.com/store/apps/developer?id=Example";
 			selection.game1link = "https://play.google.com/store/apps/details?id=com.example.game1";
 			selection.game2link = "https://play.google.com/store/apps/details?id=com.example.game2";
@@ -183,7 +185,8 @@ public static class Program
 
 	static GameObject Ball()
 	{
-		var ball = new GameObject("Ball") { layer = 8 };
+		var ball = Go("Ball");
+		ball.layer = 8;
 		ball.AddComponent<Collider>();
 		ball.AddComponent<PickUpBall>();
 		return ball;
@@ -279,13 +282,12 @@ public static class Program
 
 	static IEnumerable<GameObject> Balls() => Host.objects.Where(g => g.activeInHierarchy && g.GetComponent<PickUpBall>() != null);
 
-	static IEnumerable<T> Shown<T>() => Host.objects.Where(g => g.activeInHierarchy).Select(g => g.GetComponent<T>()).Where(c => c != null);
-
 	static string Name(Color c) => c == Color.green ? "green" : c == Color.gray ? "gray" : c == Color.white ? "white" : c.ToString();
 
 	static void PrintScreen()
 	{
 		var scene = Host.objects.Where(g => g.activeInHierarchy).ToList();
+		IEnumerable<T> Shown<T>() => scene.Select(g => g.GetComponent<T>()).Where(c => c != null);
 		Console.WriteLine("shown: " + string.Join(" ", scene.Where(g => panels.Contains(g.name) || g.name.StartsWith("Squad")).Select(g => g.name)));
 		foreach (var text in Shown<Text>().Where(t => !string.IsNullOrEmpty(t.text)))
 			Console.WriteLine(text.gameObject.name + ": " + text.text);
