@@ -44,6 +44,7 @@ public class AdCalls : MonoBehaviour {
 			instance = this;
 		} else {
 			Destroy (this.gameObject);
+			return;
 		}
 		DontDestroyOnLoad (this.gameObject);
 		InitializeAdmobInterstitial ();

@@ -366,9 +366,14 @@ public class HUD : MonoBehaviour
 								gameplayScore.text = "00"+scoreStr;
 							}
 							
-							else 
+							else if(scoreScript.score < 100)
 							{	
 								gameplayScore.text = "0"+scoreStr;
+							}
+
+							else
+							{
+								gameplayScore.text = scoreStr;
 							}
 						
 							// The first phase shows "01:" and the second "00:". A value of exactly

@@ -76,10 +76,10 @@ public class TriggerScore : MonoBehaviour {
 						hudScript.FeedbackTriple();
 						scoreScript.PlusScore(3);
 					}
+					
+					//efectos partticulas
+					Instantiate(BasketParticles, transform.position, Quaternion.identity);
 				}
-				
-				//efectos partticulas
-				Instantiate(BasketParticles, transform.position, Quaternion.identity);
 			}
 		}
 	}
