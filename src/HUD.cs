@@ -181,7 +181,7 @@ public class HUD : MonoBehaviour
 							lanzaBolaScript.StopSound(0);
 							playerMotor.enabled = false;
 							playerLookX.enabled = false;
-							lanzaBolaScript.inHand = false;;
+							lanzaBolaScript.inHand = false;
 					}
 			}
 			

@@ -43,7 +43,7 @@ public class TriggerScore : MonoBehaviour {
 	{
 		if(intTrigger==0)
 		{
-			if (c.GetComponent<Collider>().gameObject.layer==8)
+			if (c.gameObject.layer==8)
 			{
 				into = true;
 			}
@@ -51,7 +51,7 @@ public class TriggerScore : MonoBehaviour {
 		
 		if(intTrigger==1)
 		{
-			if(c.GetComponent<Collider>().gameObject.layer==8)
+			if(c.gameObject.layer==8)
 			{
 				
 				if(triggerEntra.into)
