@@ -115,7 +115,7 @@ public static class Program
 		eyes.AddComponent<Camera>();
 		var shoot = eyes.AddComponent<Shoot>();
 		shoot.channelCount = 6;
-		shoot.clips = new[] { "Hand", "Bounce", "Yeah", "Last5secToStart", "Bell", "Cheer", "Last10sec" }.Select(Clip).ToArray();
+		shoot.clips = new[] { "Bounce", "BackgroundMusic", "Yeah", "Last5secToStart", "Bell", "Cheer", "Last10sec" }.Select(Clip).ToArray();
 		shoot.ballGo = ball;
 		shoot.handsG = Go("Hands", eyes, false);
 		shoot.hands = Go("Hand", shoot.handsG);

@@ -178,7 +178,7 @@ public class HUD : MonoBehaviour
 
 					else 
 					{
-							lanzaBolaScript.StopSound(0);
+							lanzaBolaScript.StopSound(Shoot.ID_Bounce);
 							playerMotor.enabled = false;
 							playerLookX.enabled = false;
 							lanzaBolaScript.inHand = false;
@@ -232,7 +232,7 @@ public class HUD : MonoBehaviour
 			// The l latch plays the warning sound only once, when the bonus clock reaches 11 s.
 			if(timerParaBonificacion <= 11 && l == 0)
 			{
-					lanzaBolaScript.PlaySound(6, 1.0f);
+					lanzaBolaScript.PlaySound(Shoot.ID_Last10sec, 1.0f);
 					l++;
 			}
 
@@ -260,7 +260,7 @@ public class HUD : MonoBehaviour
 							// The b latch keeps the countdown sound to a single play.
 							if(b == 0) 
 							{
-									lanzaBolaScript.PlaySound(3, 1.0f);
+									lanzaBolaScript.PlaySound(Shoot.ID_Last5secToStart, 1.0f);
 									b = 1;
 							}
 					}
@@ -316,7 +316,7 @@ public class HUD : MonoBehaviour
 							{
 									if(a == 0) 
 									{
-											lanzaBolaScript.PlaySound(2, 1.0f);
+											lanzaBolaScript.PlaySound(Shoot.ID_Yeah, 1.0f);
 											a++;
 									}
 
@@ -343,7 +343,7 @@ public class HUD : MonoBehaviour
 									
 									if(a == 0)
 									{
-											lanzaBolaScript.PlaySound(2, 1.0f);
+											lanzaBolaScript.PlaySound(Shoot.ID_Yeah, 1.0f);
 											a++;
 									}
 							}

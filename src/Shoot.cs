@@ -21,8 +21,8 @@ public class Shoot : MonoBehaviour {
 	public int channelCount;
 	public AudioClip[] clips;
 	
-	public static int ID_Bounce = 1;
-	public static int ID_BackgroundMusic;
+	public static int ID_Bounce = 0;
+	public static int ID_BackgroundMusic = 1;
 	public static int ID_Yeah = 2;
 	public static int ID_Last5secToStart = 3;
 	public static int ID_Bell = 4;
@@ -78,7 +78,7 @@ public class Shoot : MonoBehaviour {
 	void Update () {
 		//SONIDO
 		if (!hudScript.showTimerToStart && a == 0) {
-			PlaySound(1, 0.2f);
+			PlaySound(ID_BackgroundMusic, 0.2f);
 			a=1;
 		}
 
@@ -93,7 +93,7 @@ public class Shoot : MonoBehaviour {
 			// a steps the sounds along: 0 before the start sound, 1 once it has played, then 2
 			// after the bell or the hand loop, so each plays once per step.
 			if(a==1){
-				PlaySound(4,1);
+				PlaySound(ID_Bell,1);
 				a++;
 			}
 		}
@@ -105,11 +105,11 @@ public class Shoot : MonoBehaviour {
 			soundCount = true;
 			if(soundCount){
 				if(a==1){
-					PlaySound(0,1);
+					PlaySound(ID_Bounce,1);
 					a=2;}}
 			else{
 				soundCount = false;
-				StopSound(0);}
+				StopSound(ID_Bounce);}
 			handsG.SetActiveRecursively(true);
 			
 			hands.GetComponent<Animation>().CrossFade("HandIddle");
@@ -119,7 +119,7 @@ public class Shoot : MonoBehaviour {
 			
 			if(ControlFreak2.CF2Input.GetMouseButton(0)){
 				soundCount = false;
-				StopSound(0);
+				StopSound(ID_Bounce);
 				
 				hands.GetComponent<Animation>().Play ("Pre2");
 				power += Time.deltaTime;
@@ -216,45 +216,45 @@ public class Shoot : MonoBehaviour {
 	
 	//Funciones
 	public void PlaySound(int id, float volumen){
-		// During the countdown only clip 3 plays on channel 0. After it, clip 1 takes channel 0
-		// and loops. The other ids play at any time.
+		// During the countdown only the countdown clip plays on channel 0. After it, the background
+		// music takes channel 0 and loops. The other ids play at any time.
 		if(hudScript.showTimerToStart){
-			if(id==3){
+			if(id==ID_Last5secToStart){
 				_channels[0].clip = clips[id];
 				_channels[0].Play();
 				_channels[0].volume = volumen;
 			}
 		}
 		else{
-			if(id==1){
+			if(id==ID_BackgroundMusic){
 				_channels[0].clip = clips[id];
 				_channels[0].Play();
 				_channels[0].loop= true;
 				_channels[0].volume = volumen;
 			}
 		}
-		if(id==0){
+		if(id==ID_Bounce){
 			_channels[1].clip = clips[id];
 			_channels[1].Play();
 			_channels[1].loop = true;
 			_channels[1].volume = volumen;
 		}
-		if(id==2){
+		if(id==ID_Yeah){
 			_channels[2].clip = clips[id];
 			_channels[2].Play();
 			_channels[2].volume = volumen;
 		}
-		if(id==6){
+		if(id==ID_Last10sec){
 			_channels[5].clip = clips[id];
 			_channels[5].Play();
 			_channels[5].volume = volumen;
 		}
-		if(id==4){
+		if(id==ID_Bell){
 			_channels[3].clip = clips[id];
 			_channels[3].Play();
 			_channels[3].volume = volumen;
 		}
-		if(id==5){
+		if(id==ID_Cheer){
 			// Random.Range with ints returns 0 to 3, so the cheer plays about half the time.
 			decisionFestejo = Random.Range(0,4);
 			if(decisionFestejo>=2){

@@ -131,7 +131,7 @@ public class Jobs : Scene
 		var s = Play(Start.Concat(new[] { "pickup", "hold 0.3", "wait 0.1" }).ToArray());
 		Assert.Contains("\"Pick Up a Ball\"", s[2]);
 		Assert.Contains("Hands", Line(s[3], "shown:"));
-		Assert.Contains("sound: Hand", s[3]);
+		Assert.Contains("sound: Bounce", s[3]);
 		Assert.DoesNotContain("Pick Up a Ball", s[3]);
 		Assert.Contains("power: 0.30", s[4]);
 		Assert.Contains("power: 0.00", s[5]);
